@@ -35,7 +35,7 @@ namespace Power4Gear
 
     public enum SCHEME_PAGE
     {
-        ONBATTRY,
+        ONBATTERY,
         PLUGGEDIN,
         TURNONOFF,
         NOPAGE
