@@ -162,5 +162,33 @@ namespace Power4Gear
             get { return turnOnOffModified; }
             set { turnOnOffModified = value; }
         }
+
+        // Write each group of settings whose flag is set.
+        public void Save(P4GSetting setting)
+        {
+            if (onBatteryModified)
+            {
+                setting.DisplayDimTimeDc = displayDimTimeDc;
+                setting.DisplayOffTimeDc = displayOffTimeDc;
+                setting.SleepAfterDc = sleepAfterDc;
+                setting.DisplayBrightnessDc = displayBrightnessDc;
+            }
+            if (pluggInModified)
+            {
+                setting.DisplayDimTimeAc = displayDimTimeAc;
+                setting.DisplayOffTimeAc = displayOffTimeAc;
+                setting.SleepAfterAc = sleepAfterAc;
+                setting.DisplayBrightnessAc = displayBrightnessAc;
+            }
+            if (turnOnOffModified)
+            {
+                setting.HideDesktopIcon = hideIcons;
+                setting.Presentation = presentation;
+                int devIndex = 0;
+                bool devState = false;
+                for (int i = 0; ReadDeviceState(i, ref devIndex, ref devState); i++)
+                    setting.SetDeviceState(devIndex, devState);
+            }
+        }
     }
 }

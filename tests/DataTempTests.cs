@@ -2,7 +2,7 @@ using Xunit;
 
 namespace Power4Gear.Tests
 {
-    public class DataTempTests
+    public class DataTempTests : SettingsFileTest
     {
         [Fact]
         public void DeviceStateRecordKeepsOneEntryPerIndexInFirstStoredOrder()
@@ -28,6 +28,27 @@ namespace Power4Gear.Tests
             Assert.False(store.ReadDeviceState(2, ref index, ref state));
             Assert.Equal(9, index);
             Assert.False(state);
+        }
+
+        [Fact]
+        public void SaveWritesOnlyTheGroupsWhoseFlagIsSet()
+        {
+            DataTemp store = new DataTemp();
+            store.OffTimeDC = 600;
+            store.BrightnessDC = 55;
+            store.OnBatteryModified = true;
+            store.OffTimeAC = 900;
+            store.PresentationMode = true;
+            store.StoreDeviceState(1, true);
+            store.TurnOnOffModified = true;
+            store.Save(new P4GSetting());
+
+            P4GSetting setting = new P4GSetting();
+            Assert.Equal(600, setting.DisplayOffTimeDc);
+            Assert.Equal(55, setting.DisplayBrightnessDc);
+            Assert.Equal(0, setting.DisplayOffTimeAc);
+            Assert.True(setting.Presentation);
+            Assert.True(setting.GetDeviceState(1));
         }
     }
 }
