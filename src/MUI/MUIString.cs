@@ -1,7 +1,7 @@
 /*
  * Looks up interface text in an INI file that sits beside the executable. The constructor maps a
  * numeric language ID to a section name through the Language section. GetString then reads keys
- * from that section and falls back to the English section when a value comes back empty.
+ * from that section and falls back to the ENG section when a value comes back empty.
  */
 using System;
 using System.Text;
@@ -59,7 +59,7 @@ namespace MUI
             String result = RetString.ToString();
             if (result == "")
             {
-                GetKeyValue("English", stringID, ref RetString);
+                GetKeyValue("ENG", stringID, ref RetString);
                 result = RetString.ToString();
             }
             return result;
