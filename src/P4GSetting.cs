@@ -144,9 +144,8 @@ namespace Power4Gear
         public P4GSetting()
         {
            
-            string onlinePath = System.Environment.GetFolderPath(System.Environment.SpecialFolder.LocalApplicationData);
-                String c_FILE_SUB_PATH = onlinePath + FILE_SUB_PATH;
-                settingFilePath = String.Copy(c_FILE_SUB_PATH);
+            string localAppDataPath = System.Environment.GetFolderPath(System.Environment.SpecialFolder.LocalApplicationData);
+            settingFilePath = localAppDataPath + FILE_SUB_PATH;
         }
         
         /// <summary>
@@ -591,13 +590,13 @@ namespace Power4Gear
                 // Chooses between the Mode1Time and Mode2Time keys (within the InstantOn section)
                 // from instantOnMode. That field is still INSTANTON until InstantOnMode has been
                 // read or set.
-                String selectSection = (instantOnMode == INSTANTON_MODE.INSTANTON) ? MODE1TIME : MODE2TIME;
+                String selectKey = (instantOnMode == INSTANTON_MODE.INSTANTON) ? MODE1TIME : MODE2TIME;
                 StringBuilder retString = null;
-                GetKeyString(INSTANTON_SECTION, selectSection, ref retString);
+                GetKeyString(INSTANTON_SECTION, selectKey, ref retString);
                 
-                String[] tmp = retString.ToString().Split('_');
-                if (tmp.Length >= 2)
-                    return Int32.Parse(tmp[0]);
+                String[] timeParts = retString.ToString().Split('_');
+                if (timeParts.Length >= 2)
+                    return Int32.Parse(timeParts[0]);
                 else 
                     return 0;
             }
@@ -612,13 +611,13 @@ namespace Power4Gear
         {
             get 
             {
-                String selectSection = (instantOnMode == INSTANTON_MODE.INSTANTON) ? MODE1TIME : MODE2TIME;
+                String selectKey = (instantOnMode == INSTANTON_MODE.INSTANTON) ? MODE1TIME : MODE2TIME;
                 StringBuilder retString = null;
-                GetKeyString(INSTANTON_SECTION, selectSection, ref retString);
+                GetKeyString(INSTANTON_SECTION, selectKey, ref retString);
 
-                String[] tmp = retString.ToString().Split('_');
-                if (tmp.Length >= 2)
-                    return Int32.Parse(tmp[1]);
+                String[] timeParts = retString.ToString().Split('_');
+                if (timeParts.Length >= 2)
+                    return Int32.Parse(timeParts[1]);
                 else
                     return 0;
             }
@@ -631,13 +630,13 @@ namespace Power4Gear
         {
             get 
             {
-                String selectSection = (instantOnMode == INSTANTON_MODE.INSTANTON) ? MODE1TIME : MODE2TIME;
+                String selectKey = (instantOnMode == INSTANTON_MODE.INSTANTON) ? MODE1TIME : MODE2TIME;
                 StringBuilder retString = null;
-                GetKeyString(INSTANTON_SECTION, selectSection, ref retString);
+                GetKeyString(INSTANTON_SECTION, selectKey, ref retString);
 
-                String[] tmp = retString.ToString().Split('_');
-                if (tmp.Length >= 3)
-                    return Int32.Parse(tmp[2]);
+                String[] timeParts = retString.ToString().Split('_');
+                if (timeParts.Length >= 3)
+                    return Int32.Parse(timeParts[2]);
                 else
                     return 0;
             }
