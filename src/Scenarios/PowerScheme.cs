@@ -70,7 +70,7 @@ namespace Power4Gear.Scenarios
       if (pageState == SCHEME_PAGE.TURNONOFF)
         return;
       currentPage = pageState;
-      P4GSetting p4gData = ((Application.Current as App).P4GData);
+      P4GSetting p4gData = (Application.Current as App).P4GData;
       int displayDimTimeDc = p4gData.DisplayDimTimeDc;
       int displayDimTimeAc = p4gData.DisplayDimTimeAc;
       int displayOffTimeAc = p4gData.DisplayOffTimeAc;
@@ -93,7 +93,7 @@ namespace Power4Gear.Scenarios
       
       BrightnessPercent.Text = BrightnessSlider.Value.ToString() + "%";
 
-      DataTemp dataStore = ((Application.Current as App).DataStore);
+      DataTemp dataStore = (Application.Current as App).DataStore;
       if (pageState == SCHEME_PAGE.PLUGGEDIN)
       {
         dataStore.DimTimeAC = displayDimTimeAc;
@@ -102,11 +102,8 @@ namespace Power4Gear.Scenarios
         dataStore.BrightnessAC = displayBrightnessAc;
         dataStore.PluggInModified = true;
       }
-      else
+      else if (pageState == SCHEME_PAGE.ONBATTERY)
       {
-        if (pageState != SCHEME_PAGE.ONBATTERY)
-          return;
-
         dataStore.DimTimeDC = displayDimTimeDc;
         dataStore.OffTimeDC = displayOffTimeDc;
         dataStore.SleepAfterDc = sleepAfterDc;
@@ -154,7 +151,7 @@ namespace Power4Gear.Scenarios
       }
     }
 
-    private int ConverIndexToSecond(int index)
+    private int ConvertIndexToSecond(int index)
     {
       switch (index)
       {
@@ -204,29 +201,29 @@ namespace Power4Gear.Scenarios
 
     private void DimTheDisplayCombo_SelectionChanged(object sender, SelectionChangedEventArgs e)
     {
-      int num = ConverIndexToSecond((sender as ComboBox).SelectedIndex);
+      int seconds = ConvertIndexToSecond((sender as ComboBox).SelectedIndex);
       if (currentPage == SCHEME_PAGE.PLUGGEDIN)
-        (Application.Current as App).DataStore.DimTimeAC = num;
+        (Application.Current as App).DataStore.DimTimeAC = seconds;
       else if (currentPage == SCHEME_PAGE.ONBATTERY)
-        (Application.Current as App).DataStore.DimTimeDC = num;
+        (Application.Current as App).DataStore.DimTimeDC = seconds;
     }
 
     private void TurnOffDisplayCombo_SelectionChanged(object sender, SelectionChangedEventArgs e)
     {
-      int num = ConverIndexToSecond((sender as ComboBox).SelectedIndex);
+      int seconds = ConvertIndexToSecond((sender as ComboBox).SelectedIndex);
       if (currentPage == SCHEME_PAGE.PLUGGEDIN)
-        (Application.Current as App).DataStore.OffTimeAC = num;
+        (Application.Current as App).DataStore.OffTimeAC = seconds;
       else if (currentPage == SCHEME_PAGE.ONBATTERY)
-        (Application.Current as App).DataStore.OffTimeDC = num;
+        (Application.Current as App).DataStore.OffTimeDC = seconds;
     }
 
     private void SleepCombo_SelectionChanged(object sender, SelectionChangedEventArgs e)
     {
-      int num = ConverIndexToSecond((sender as ComboBox).SelectedIndex);
+      int seconds = ConvertIndexToSecond((sender as ComboBox).SelectedIndex);
       if (currentPage == SCHEME_PAGE.PLUGGEDIN)
-        (Application.Current as App).DataStore.SleepAfterAC = num;
+        (Application.Current as App).DataStore.SleepAfterAC = seconds;
       else if (currentPage == SCHEME_PAGE.ONBATTERY)
-        (Application.Current as App).DataStore.SleepAfterDc = num;
+        (Application.Current as App).DataStore.SleepAfterDc = seconds;
     }
 
     [GeneratedCode("PresentationBuildTasks", "4.0.0.0")]

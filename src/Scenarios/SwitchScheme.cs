@@ -39,7 +39,7 @@ namespace Power4Gear.Scenarios
 
     public void AppendDeviceEntries()
     {
-      P4GSetting p4gData = ((Application.Current as App).P4GData);
+      P4GSetting p4gData = (Application.Current as App).P4GData;
       int count = p4gData.Count;
       for (int index = 0; index < count; ++index)
       {
@@ -53,7 +53,7 @@ namespace Power4Gear.Scenarios
 
     public void RefreshData()
     {
-      P4GSetting p4gData = ((Application.Current as App).P4GData);
+      P4GSetting p4gData = (Application.Current as App).P4GData;
 
       HideIconToggle.IsChecked = p4gData.HideDesktopIcon;
       HideIconState.Text = HideIconToggle.IsChecked.Value ? onStr : offStr;
