@@ -51,15 +51,10 @@ namespace Power4Gear
 
     private void InfoDlg_MouseUp(object sender, MouseButtonEventArgs e)
     {
-      switch (Owner)
-      {
-        case null:
-          InfoDlg_Deactivated(sender, e);
-          break;
-        default:
-          Owner.Activate();
-          break;
-      }
+      if (Owner == null)
+        InfoDlg_Deactivated(sender, e);
+      else
+        Owner.Activate();
     }
 
     private void fadeOutCompleted(object sender, EventArgs e)
