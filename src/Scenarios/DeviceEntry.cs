@@ -33,7 +33,7 @@ namespace Power4Gear.Scenarios
     {
       bool deviceState = ((App) Application.Current).P4GData.GetDeviceState(deviceIndex);
       DeviceState.Text = deviceState ? onStr : offStr;
-      DeviceToggle.IsChecked = new bool?(deviceState);
+      DeviceToggle.IsChecked = deviceState;
 
       DataTemp dataStore = ((App) Application.Current).DataStore;
       dataStore.StoreDeviceState(deviceIndex, deviceState);
