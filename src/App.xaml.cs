@@ -2,7 +2,6 @@ using System.Windows;
 using System;
 using System.Threading;
 using System.Runtime.InteropServices;
-using Power4Gear;
 
 namespace Power4Gear
 {
@@ -44,10 +43,10 @@ namespace Power4Gear
 
         public App()
         {
-            bool createdNew1;
+            bool createdNew;
             // Create or open the single instance mutex
-            singleInstMutex = new Mutex(true, SingleInstanceMutexName, out createdNew1);          
-            if (!createdNew1)
+            singleInstMutex = new Mutex(true, SingleInstanceMutexName, out createdNew);          
+            if (!createdNew)
             {
                 // Finds the running copy by its window title, so the main window must keep exactly
                 // this title; if none is found the handle is zero and the next two calls do
