@@ -102,14 +102,14 @@ namespace Power4Gear
             // First check if we have this index already.
             for (int i = 0; i < deviceStates.Count; i++)
             {
-                DevConent item2 = (DevConent)deviceStates[i];
-                if (index == item2.index) // we found it, change it:
+                DevConent existing = (DevConent)deviceStates[i];
+                if (index == existing.index) // we found it, change it:
                 {
-                    item2.state = state;
+                    existing.state = state;
                     // Unboxing the ArrayList entry gives a copy of the struct, so the changed copy
                     // must be stored back at the same slot. Without this the new state would be
                     // lost.
-                    this.deviceStates[i] = item2;
+                    this.deviceStates[i] = existing;
                     return;
                 }
             }
